@@ -65,8 +65,8 @@ public class ChunkBlocks : MonoBehaviour {
 
     public static float GetPerlinValue(float x, float y) {
         float perlin = Mathf.PerlinNoise(Spawner.seed + 1 * (x * size), Spawner.seed + 1 * (y * size)) * scale;
-        float perlin2 = Mathf.PerlinNoise(Mathf.Pow(Spawner.seed,(float)0.7) + 1 * (x * size), Mathf.Pow(Spawner.seed, (float)0.7) + 1 * (y * size)) * scale;
-        float perlin3 = Mathf.PerlinNoise(Mathf.Pow(Spawner.seed, (float)0.5) + 2 * (x * size), Mathf.Pow(Spawner.seed, (float)0.5) + 2 * (y * size)) * scale * (float)0.5;
+        float perlin2 = Mathf.PerlinNoise(Mathf.Pow(Spawner.seed,0.7f) + 1 * (x * size), Mathf.Pow(Spawner.seed, 0.7f) + 1 * (y * size)) * scale;
+        float perlin3 = Mathf.PerlinNoise(Mathf.Pow(Spawner.seed, 0.5f) + 2 * (x * size), Mathf.Pow(Spawner.seed, 0.5f) + 2 * (y * size)) * scale * 0.5f;
         float tempHeight = (perlin + perlin3 + perlin2) / 2.5f;
 
         return tempHeight + ground;
