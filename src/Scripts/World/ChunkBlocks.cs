@@ -19,9 +19,7 @@ public class ChunkBlocks : MonoBehaviour {
                 float worldX = h + chunk.GetLocation().x * 5;
                 float worldZ = l + chunk.GetLocation().z * 5;
 
-                float tempHeight = GetPerlinValue(worldX, worldZ);
-
-                int perlin = (int)tempHeight;
+                int perlin = (int)GetPerlinValue(worldX, worldZ);
                 for (int item = 0; item < Spawner.height; item++) {
                     Vector3 currentPos = new Vector3(h, item, l) + transform.position;
                     GameObject block = Instantiate(cube, currentPos, Quaternion.identity);
@@ -31,7 +29,7 @@ public class ChunkBlocks : MonoBehaviour {
                     blockOB.localPos = currentPos - transform.position;
                     blockOB.typeName = "dirt";
 
-                    chunk.addBlock(block.GetComponent<Block>(), h, item, l);
+                    chunk.addBlock(blockOB, h, item, l);
 
                     int chunkHeight = item + (int)((Spawner.instance.chunksY - chunk.GetLocation().y) * 5);
                     if (chunkHeight > perlin) {

@@ -76,8 +76,7 @@ public class Spawner : MonoBehaviour {
                 for (int y = 0; y < chunksY; y++)
                 {
                     Vector3 currentPos = new Vector3(x * width, -y * height, z * length);
-                    GameObject CloneObj = Instantiate(chunk, currentPos, Quaternion.identity);
-                    Chunk newChunk = CloneObj.GetComponent<Chunk>();
+                    Chunk newChunk = Instantiate(chunk, currentPos, Quaternion.identity).GetComponent<Chunk>();
                     if (y < atmosphereLayers) { newChunk.emptyStart = true; }
                     newChunk.SetIdentifier("Chunk." + x + "." + z + "." + y);
                     newChunk.SetLocation(new Vector3(x, y, z));
