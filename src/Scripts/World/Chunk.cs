@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Chunk : MonoBehaviour {
     public bool emptyStart;
-    Block[,,] blocks = new Block[5, 5, 5];
+    Block[,,] blocks = new Block[Spawner.width, Spawner.height, Spawner.length];
     Vector3 location;
     Spawner spawner;
     BlockChange changes = new BlockChange();
@@ -57,12 +57,12 @@ public class Chunk : MonoBehaviour {
                 pos = new Vector3(pos.z, pos.y, 4 - pos.x);
             }
             pos += topLeft;
-            int x = Mathf.FloorToInt(pos.x / 5);
-            int y = Mathf.FloorToInt(pos.y / 5);
-            int z = Mathf.FloorToInt(pos.z / 5);
+            int x = Mathf.FloorToInt(pos.x / Spawner.width);
+            int y = Mathf.FloorToInt(pos.y / Spawner.height);
+            int z = Mathf.FloorToInt(pos.z / Spawner.length);
             Chunk c = GetNearChunk(new Vector3(x, -y, z));
             if (c != null) {
-                c.changes.positions.Add(pos - new Vector3(x * 5, y * 5, z * 5));
+                c.changes.positions.Add(pos - new Vector3(x * Spawner.width, y * Spawner.height, z * Spawner.length));
                 c.changes.types.Add(structure.types[i]);
             }
         }

@@ -16,8 +16,8 @@ public class ChunkBlocks : MonoBehaviour {
         chunk = transform.root.gameObject.GetComponent<Chunk>();
         for (int h = 0; h < Spawner.width; h++) {
             for (int l = 0; l < Spawner.length; l++) {
-                float worldX = h + chunk.GetLocation().x * 5;
-                float worldZ = l + chunk.GetLocation().z * 5;
+                float worldX = h + chunk.GetLocation().x * Spawner.width;
+                float worldZ = l + chunk.GetLocation().z * Spawner.length;
 
                 int perlin = (int)GetPerlinValue(worldX, worldZ);
                 for (int item = 0; item < Spawner.height; item++) {
@@ -31,7 +31,7 @@ public class ChunkBlocks : MonoBehaviour {
 
                     chunk.addBlock(blockOB, h, item, l);
 
-                    int chunkHeight = item + (int)((Spawner.instance.chunksY - chunk.GetLocation().y) * 5);
+                    int chunkHeight = item + (int)((Spawner.instance.chunksY - chunk.GetLocation().y) * Spawner.height);
                     if (chunkHeight > perlin) {
                         if (chunkHeight <= waterLevel) {
                             blockOB.SetBlock("water4");

@@ -50,10 +50,10 @@ public class Spawner : MonoBehaviour {
     }
 
     public Block GetBlock(int x, int y, int z) {
-        Chunk c = GetChunk(x / 5, chunksY - y / 5, z / 5);
-        int x1 = x % 5;
-        int y1 = y % 5;
-        int z1 = z % 5;
+        Chunk c = GetChunk(x / width, chunksY - y / height, z / length);
+        int x1 = x % width;
+        int y1 = y % height;
+        int z1 = z % length;
         return c.GetBlock(x1, y1, z1);
     }
 

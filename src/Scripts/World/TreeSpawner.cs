@@ -8,8 +8,8 @@ public class TreeSpawner : MonoBehaviour {
     public static Spawner world;
 
     public static void Do() {
-        for (int x = 2; x < world.chunksX*5-2; x += Random.Range(2,4)) {
-            for (int z = 2; z < world.chunksZ * 5 - 2; z += Random.Range(2, 4)) {
+        for (int x = 2; x < world.chunksX*Spawner.width-2; x += Random.Range(2,4)) {
+            for (int z = 2; z < world.chunksZ * Spawner.length - 2; z += Random.Range(2, 4)) {
                 int height = (int)ChunkBlocks.GetPerlinValue(x, z);
 
                 Block b = world.GetBlock(x,height+1, z);
